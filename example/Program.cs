@@ -8,10 +8,10 @@ public static class Program
 
     public static void BuildScenes()
     {
-        GameObject oneHit = Brick("Hits1"), twoHit = Brick("Hits2"), threeHit = Brick("Hits3");
+        GameObject oneHit = new("Hits1", false), twoHit = new("Hits2", false), threeHit = new("Hits3", false);
         foreach (var brick in new[] { oneHit, twoHit, threeHit })
         {
-            var controller = brick.GetComponent<BrickController>();
+            var controller = brick.AddComponent<BrickController>();
             controller.brickPrefabOneHit = oneHit;
             controller.brickPrefabTwoHit = twoHit;
             controller.brickPrefabThreeHit = threeHit;
@@ -38,16 +38,8 @@ public static class Program
             Paddle.AddComponent<Rigidbody2D>().mass = 0.001f;
             Paddle.AddComponent<PaddleMovement>();
             Wall = new GameObject("Reset");
-            Wall.transform.position = new Vector3(0, -5, 0);
         };
         Engine.Scenes["GameOver"] = () => new GameObject().AddComponent<RestartButton>();
-    }
-
-    static GameObject Brick(string tag)
-    {
-        var brick = new GameObject(tag, inScene: false);
-        brick.AddComponent<BrickController>();
-        return brick;
     }
 
     static void Show(string step)
@@ -60,13 +52,11 @@ public static class Program
     {
         BuildScenes();
         Engine.Play("Global");
-        Engine.Run(Engine.Step);
-        Show("start");
         Engine.Run(3);
-        Show("3 s later");
+        Show("3 s after Global");
         Engine.Run(1);
         var body = Ball.GetComponent<Rigidbody2D>();
-        Debug.Log($"{Object.FindObjectsOfType<BrickController>().Length} bricks laid; 1 s later the ball leaves at {body.velocity}");
+        Debug.Log($"{Object.FindObjectsOfType<BrickController>().Length} bricks; after 1 s the ball leaves at {body.velocity}");
         Engine.Keys.Add(KeyCode.D);
         Engine.Run(1);
         Engine.Keys.Clear();
@@ -74,18 +64,17 @@ public static class Program
         var brick = Object.FindObjectOfType<BrickController>();
         Engine.Contact(Ball, brick.gameObject);
         Engine.Run(Engine.Step);
-        var replacement = Object.FindObjectsOfType<BrickController>()[^1];
-        Show($"ball hits the {brick.gameObject.tag} brick at {(Vector2)brick.transform.position}, a {replacement.gameObject.tag} brick replaces it");
+        Show($"{brick.gameObject.tag} brick hit, a {Object.FindObjectsOfType<BrickController>()[^1].gameObject.tag} brick in its place");
         for (var i = 0; i < 3; i++)
         {
             Engine.Contact(Ball, Wall);
-            Show($"ball touches Reset, back at {(Vector2)Ball.transform.position} with velocity {body.velocity}");
+            Show($"Reset touched, ball at {(Vector2)Ball.transform.position}, velocity {body.velocity}");
         }
         Engine.Run(Engine.Step);
-        Show("next frame");
+        Debug.Log($"next frame: {Engine.Scene}; restart clicked");
         Object.FindObjectOfType<RestartButton>().RestartGame();
         Engine.Run(Engine.Step);
-        Debug.Log($"restart clicked: {Engine.Scene}");
+        Debug.Log(Engine.Scene);
         Engine.Run(3);
         Show("3 s later");
     }

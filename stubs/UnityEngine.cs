@@ -103,7 +103,7 @@ public class Rigidbody2D : Component
 
 public class MonoBehaviour : Component
 {
-    internal bool awoken, started;
+    internal bool started;
     public void Invoke(string methodName, float time) =>
         Engine.invokes.Add((this, methodName, Engine.frame + (int)MathF.Round(time / Engine.Step)));
 }
@@ -113,13 +113,13 @@ public static class Engine
     public const float Step = 0.02f;
     public static readonly Dictionary<string, Action> Scenes = new();
     public static readonly HashSet<KeyCode> Keys = new();
-    public static string Scene { get; private set; }
+    public static string Scene;
     internal static readonly List<GameObject> objects = new();
     internal static readonly List<(MonoBehaviour behaviour, string method, int due)> invokes = new();
     internal static string pending;
     internal static int frame;
 
-    // Starts afresh: every object, kept ones too, every pending invoke and held key go.
+    // Starts afresh: kept objects, invokes and held keys go too.
     public static void Play(string scene)
     {
         objects.ForEach(o => o.destroyed = true);
@@ -135,17 +135,18 @@ public static class Engine
 
     public static void Contact(GameObject a, GameObject b)
     {
-        foreach (var component in a.components) Send(component, "OnCollisionEnter2D", new Collision2D(b));
-        foreach (var component in b.components) Send(component, "OnCollisionEnter2D", new Collision2D(a));
+        foreach (var (self, other) in new[] { (a, b), (b, a) })
+            foreach (var component in self.components) Send(component, "OnCollisionEnter2D", new Collision2D(other));
     }
 
     static void Frame()
     {
-        foreach (var b in Behaviours().Where(b => !b.awoken)) { b.awoken = true; Send(b, "Awake"); }
-        foreach (var b in Behaviours().Where(b => !b.started)) { b.started = true; Send(b, "Start"); }
+        var fresh = Behaviours().Where(b => !b.started).ToList();
+        fresh.ForEach(b => Send(b, "Awake"));
+        fresh.ForEach(b => { b.started = true; Send(b, "Start"); });
         foreach (var b in Behaviours()) Send(b, "FixedUpdate");
         foreach (var body in Object.FindObjectsOfType<Rigidbody2D>())
-            body.transform.position = body.transform.position + body.velocity * Step;
+            body.transform.position += body.velocity * Step;
         foreach (var b in Behaviours()) Send(b, "Update");
         frame++;
         var due = invokes.FindAll(i => i.due <= frame);
