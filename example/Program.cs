@@ -38,6 +38,7 @@ public static class Program
             Paddle.AddComponent<Rigidbody2D>().mass = 0.001f;
             Paddle.AddComponent<PaddleMovement>();
             Wall = new GameObject("Reset");
+            Wall.transform.position = new Vector3(0, -5, 0);
         };
         Engine.Scenes["GameOver"] = () => new GameObject().AddComponent<RestartButton>();
     }
