@@ -1,6 +1,7 @@
 // Plays the editor's part: builds the scenes and prefabs that the scripts name, then starts the game and plays it.
 using UnityEngine;
 using TMPro;
+using static UnityEngine.Engine;
 
 public static class Program
 {
@@ -16,13 +17,13 @@ public static class Program
             controller.brickPrefabTwoHit = twoHit;
             controller.brickPrefabThreeHit = threeHit;
         }
-        Engine.Scenes["Global"] = () =>
+        Scenes["Global"] = () =>
         {
             var manager = new GameObject().AddComponent<GameManager>();
             manager.noDestroy = new GameObject().AddComponent<Canvas>();
             manager.scoreText = manager.noDestroy.gameObject.AddComponent<TextMeshProUGUI>();
         };
-        Engine.Scenes["Level_1"] = () =>
+        Scenes["Level_1"] = () =>
         {
             var generator = new GameObject().AddComponent<BrickGenerator>();
             generator.transform.position = new Vector3(-6.75f, 4, 0);
@@ -40,43 +41,43 @@ public static class Program
             Wall = new GameObject("Reset");
             Wall.transform.position = new Vector3(0, -5, 0);
         };
-        Engine.Scenes["GameOver"] = () => new GameObject().AddComponent<RestartButton>();
+        Scenes["GameOver"] = () => new GameObject().AddComponent<RestartButton>();
     }
 
     static void Show(string step)
     {
         var manager = GameManager.Instance;
-        Debug.Log($"{step}: {Engine.Scene}, score {manager.score}, lives {manager.lives}, text \"{manager.scoreText.text}\"");
+        Debug.Log($"{step}: {Scene}, score {manager.score}, lives {manager.lives}, text \"{manager.scoreText.text}\"");
     }
 
     public static void Main()
     {
         BuildScenes();
-        Engine.Play("Global");
-        Engine.Run(3);
+        Play("Global");
+        Run(3);
         Show("3 s after Global");
-        Engine.Run(1);
+        Run(1);
         var body = Ball.GetComponent<Rigidbody2D>();
         Debug.Log($"{Object.FindObjectsOfType<BrickController>().Length} bricks; after 1 s the ball leaves at {body.velocity}");
-        Engine.Keys.Add(KeyCode.D);
-        Engine.Run(1);
-        Engine.Keys.Clear();
+        Keys.Add(KeyCode.D);
+        Run(1);
+        Keys.Clear();
         Debug.Log($"D held 1 s: paddle at {(Vector2)Paddle.transform.position}");
         var brick = Object.FindObjectOfType<BrickController>();
-        Engine.Contact(Ball, brick.gameObject);
-        Engine.Run(Engine.Step);
+        Contact(Ball, brick.gameObject);
+        Run(Step);
         Show($"{brick.gameObject.tag} brick hit, a {Object.FindObjectsOfType<BrickController>()[^1].gameObject.tag} brick in its place");
         for (var i = 0; i < 3; i++)
         {
-            Engine.Contact(Ball, Wall);
+            Contact(Ball, Wall);
             Show($"Reset touched, ball at {(Vector2)Ball.transform.position}, velocity {body.velocity}");
         }
-        Engine.Run(Engine.Step);
-        Debug.Log($"next frame: {Engine.Scene}; restart clicked");
+        Run(Step);
+        Debug.Log($"next frame: {Scene}; restart clicked");
         Object.FindObjectOfType<RestartButton>().RestartGame();
-        Engine.Run(Engine.Step);
-        Debug.Log(Engine.Scene);
-        Engine.Run(3);
+        Run(Step);
+        Debug.Log(Scene);
+        Run(3);
         Show("3 s later");
     }
 }

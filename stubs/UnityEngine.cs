@@ -60,7 +60,6 @@ public class GameObject : Object
     internal readonly List<Component> components = new();
     internal bool destroyed, kept;
 
-    // A prefab is made with inScene false.
     public GameObject(string tag = "Untagged", bool inScene = true)
     {
         this.tag = tag;
@@ -119,12 +118,11 @@ public static class Engine
     internal static string pending;
     internal static int frame;
 
-    // Starts afresh: kept objects, invokes and held keys go too.
+    // Starts afresh: kept objects and invokes go too.
     public static void Play(string scene)
     {
         objects.ForEach(o => o.destroyed = true);
         invokes.Clear();
-        Keys.Clear();
         Load(scene);
     }
 
