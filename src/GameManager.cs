@@ -30,6 +30,7 @@ public class GameManager : MonoBehaviour
         score = 0;
         lives = 3;
         // The latest instance always replaces the static reference.
+        if (Instance != null) { Destroy(Instance.gameObject); Destroy(Instance.noDestroy.gameObject); }
         GameManager.Instance = this;
         DontDestroyOnLoad(this.gameObject);
         // The canvas holding the score text must also survive scene loads, or scoreText would be

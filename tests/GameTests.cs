@@ -117,11 +117,15 @@ public class GameTests
     [Fact]
     public void RestartButtonLoadsGlobalAndANewGameFollows()
     {
-        Play("GameOver");
+        Run(Step);
+        for (var i = 0; i < 3; i++) Contact(Ball, Wall);
+        Run(Step);
         Object.FindObjectOfType<RestartButton>().RestartGame();
         Run(Step);
         Assert.Equal("Global", Scene);
         Run(3);
         Assert.Equal("Level_1", Scene);
+        Assert.Single(Object.FindObjectsOfType<GameManager>());
+        Assert.Single(Object.FindObjectsOfType<Canvas>());
     }
 }
