@@ -25,7 +25,6 @@ public record struct Vector2(float x, float y)
 }
 public struct Quaternion { public static Quaternion identity; }
 
-public static class Mathf { public static float Floor(float f) => MathF.Floor(f); }
 public static class Random { public static float Range(float min, float max) => min + System.Random.Shared.NextSingle() * (max - min); }
 public static class Debug { public static void Log(object message) => Console.WriteLine(message); }
 public static class Input { public static bool GetKey(KeyCode key) => Engine.Keys.Contains(key); }
