@@ -12,7 +12,7 @@ public class BallMovement : MonoBehaviour
     {
         // The spawn point is captured once so every reset returns the ball to where the scene
         // placed it.
-        startingPosition = (Vector2)transform.position;
+        startingPosition = transform.position;
         rb = GetComponent<Rigidbody2D>();
         ResetBall();
     }
@@ -29,7 +29,7 @@ public class BallMovement : MonoBehaviour
     public void ResetBall()
     {
         rb.velocity = Vector2.zero;
-        transform.position = (Vector3)startingPosition;
+        transform.position = startingPosition;
         // The one-second delay holds the ball still before relaunch.
         Invoke(nameof(LaunchBall), 1);
     }

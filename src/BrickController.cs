@@ -15,7 +15,7 @@ public class BrickController : MonoBehaviour
     {
         // Index equals remaining hits after a decrement, so slot 0 holds the one-hit replacement.
         preFabs = new GameObject[] { brickPrefabOneHit, brickPrefabTwoHit, brickPrefabThreeHit };
-        startingPosition = (Vector2) transform.position;
+        startingPosition = transform.position;
         // The tag sets how many extra hits remain: Hits1 has none, Hits3 has two.
         if (this.gameObject.CompareTag("Hits1"))
         {
@@ -50,7 +50,7 @@ public class BrickController : MonoBehaviour
                 Destroy(this.gameObject);
                 // A weaker brick replaces this one at its original spot, since each prefab only
                 // tracks its own hit count.
-                Instantiate(preFabs[hits], (Vector3)startingPosition, Quaternion.identity);
+                Instantiate(preFabs[hits], startingPosition, Quaternion.identity);
             }
 
         }

@@ -19,7 +19,7 @@ public class BrickGenerator : MonoBehaviour
 
     private void GenerateBricks()
     {
-        Vector2 startingPosition = (Vector2)transform.position;
+        Vector2 startingPosition = transform.position;
         for (int row = 0; row < rows; row++)
         {
 
@@ -31,7 +31,7 @@ public class BrickGenerator : MonoBehaviour
                 
                 // Integer division pairs rows, so rows 0-1 use the first prefab, 2-3 the second
                 // and 4-5 the third; more than six rows would index past the array.
-                GameObject brick = Instantiate(preFabs[row / 2], (Vector3)position, Quaternion.identity);
+                GameObject brick = Instantiate(preFabs[row / 2], position, Quaternion.identity);
                 // Parenting keeps the grid under the generator in the hierarchy.
                 brick.transform.parent = this.transform;
                 
